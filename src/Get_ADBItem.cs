@@ -13,7 +13,7 @@ namespace psadb
         public string Path = "/";
         protected override void ProcessRecord()
         {
-            WriteObject(AndroidFile.Lists(Path));
+            WriteObject(AndroidFile.Lists(Path), true);
         }
     }
 }

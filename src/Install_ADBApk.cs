@@ -3,7 +3,7 @@ using System.Management.Automation;
 
 namespace psadb
 {
-    [Cmdlet(VerbsData.Install, "ADBApk")]
+    [Cmdlet(VerbsLifecycle.Install, "ADBApk")]
     public class Install_ADBApk : Cmdlet
     {
         [Parameter(Position = 0, Mandatory = true)]

@@ -7,7 +7,7 @@ namespace psadb
     /// With no arguments the NowFocus set applies, so the cmdlet reports the focused activity
     /// rather than starting one.
     /// </summary>
-    [Cmdlet(VerbsCommon.Start, "ADBActivity"
+    [Cmdlet(VerbsLifecycle.Start, "ADBActivity"
         , DefaultParameterSetName = "NowFocus"
         )]
     public class Start_ADBActivity : PSCmdlet
@@ -28,9 +28,9 @@ namespace psadb
         public SwitchParameter NowFocusActivity { get; set; }
         protected override void ProcessRecord()
         {
-            // Package is mandatory only in the Start set, so this branch is the one path that runs
-            // without a package.
-            if (NowFocusActivity)
+            // Package is mandatory only in the Start set, so the NowFocus set, chosen with no
+            // arguments or by the switch, is the one path that runs without a package.
+            if (this.ParameterSetName == "NowFocus")
                 WriteObject(ActivityManager.GetCurrentActivity());
             else
                 WriteObject(ActivityManager.Start(Package, Intent, Sleep, Restart, Force, Wait));

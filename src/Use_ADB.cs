@@ -3,7 +3,7 @@ using System.Management.Automation;
 
 namespace psadb
 {
-    [Cmdlet(VerbsData.Use, "ADB")]
+    [Cmdlet(VerbsOther.Use, "ADB")]
     [Alias("psadbex")]
     public class Use_ADB : Cmdlet
     {
