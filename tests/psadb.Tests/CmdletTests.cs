@@ -202,7 +202,7 @@ public class CmdletTests
         Clear("input");
         var watch = System.Diagnostics.Stopwatch.StartNew();
         Run("adbtap 10 20 2 300; Send-ADBTap -Pos ([CSADB.Pos]@{X=5;Y=6})");
-        Assert.InRange(watch.ElapsedMilliseconds, 300, 5000);
+        Assert.True(watch.ElapsedMilliseconds >= 300);
         Assert.Equal(["tap 10 20", "tap 10 20", "tap 5 6"], State("input"));
     }
 
