@@ -43,7 +43,11 @@ namespace CSADB
 
         public static bool Exists(string path) => Shell($"ls -d {path} >/dev/null 2>&1 && echo True") == "True";
 
-        public static string GetName(string path) => path.TrimEnd('/').Substring(path.TrimEnd('/').LastIndexOf('/') + 1);
+        public static string GetName(string path)
+        {
+            var trimmed = path.TrimEnd('/');
+            return trimmed.Substring(trimmed.LastIndexOf('/') + 1);
+        }
 
         public static string GetDirectoryName(string path)
         {

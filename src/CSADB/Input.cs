@@ -12,7 +12,7 @@ namespace CSADB
     public static class Input
     {
         const string Device = "/dev/input/event1";
-        const string DefaultBash = "/sdcard/Download/_event.sh";
+        const string DefaultBash = "/sdcard/Download/_event.sh", SendBash = "/sdcard/Download/_sendevent.sh";
         // Linux event types and codes of the multi-touch protocol, as sendevent takes them.
         const int EV_SYN = 0, EV_KEY = 1, EV_ABS = 3, BTN_TOUCH = 330;
         const int ABS_MT_POSITION_X = 53, ABS_MT_POSITION_Y = 54, ABS_MT_TRACKING_ID = 57;
@@ -76,8 +76,8 @@ namespace CSADB
 
         public static void SendEvent(string posList, int sleep, int count)
         {
-            WriteBash("/sdcard/Download/_sendevent.sh", CreatEvent(posList, sleep));
-            RunBash("/sdcard/Download/_sendevent.sh", count);
+            WriteBash(SendBash, CreatEvent(posList, sleep));
+            RunBash(SendBash, count);
         }
 
         /// <summary>

@@ -48,7 +48,8 @@ namespace CSADB
         public static Hashtable Search(string filter, AndroidUI[] nodes, int bias)
         {
             nodes = nodes ?? ResolveDumpXml(false);
-            var found = Array.FindIndex(nodes, n => Regex.IsMatch(n.Text ?? "", filter ?? "") || Regex.IsMatch(n.ContentDesc ?? "", filter ?? ""));
+            filter = filter ?? "";
+            var found = Array.FindIndex(nodes, n => Regex.IsMatch(n.Text ?? "", filter) || Regex.IsMatch(n.ContentDesc ?? "", filter));
             var index = found + bias;
             if (found < 0 || index < 0 || index >= nodes.Length)
                 return new Hashtable { ["Found"] = false };
