@@ -1,4 +1,5 @@
 using CSADB;
+using System.Collections.Generic;
 using System.Management.Automation;
 using System.Text;
 
@@ -21,10 +22,12 @@ namespace psadb
         public Encoding Encoding = Encoding.UTF8;
         [Parameter(Position = 3)]
         public SwitchParameter Append { get; set; }
+        readonly HashSet<string> Written = new HashSet<string>();
         protected override void ProcessRecord()
         {
-            // Append adds the lines; otherwise the file is overwritten.
-            if (Append)
+            // Append adds the lines; otherwise the first record for a path overwrites the file and
+            // the records piped after it add to it.
+            if (Append || !Written.Add(Path))
                 AndroidFile.Append(Path, Encoding, InputObject);
             else
                 AndroidFile.Write(Path, Encoding, InputObject);

@@ -119,6 +119,7 @@ public class CmdletTests
         Run($"Out-ADBFile ü {Dir}/out.txt -Encoding ([Text.Encoding]::Unicode)");
         Assert.Equal([0xfc, 0, 10, 0], File.ReadAllBytes($"{Dir}/out.txt"));
         Assert.Equal("ü\n", One($"Read-ADBFile {Dir}/out.txt ([Text.Encoding]::Unicode)"));
+        Assert.Equal("eins\nzwei\n", One($"'eins','zwei' | Out-ADBFile -Path {Dir}/out.txt; adbcat {Dir}/out.txt"));
     }
 
     [Fact]
