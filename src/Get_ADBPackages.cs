@@ -7,7 +7,7 @@ namespace psadb
     public class Get_ADBPackages : PSCmdlet
     {
         [Parameter(Position = 0)]
-        public PackagerModule Module = (PackagerModule)51;
+        public PackagerModule Module = PackagerModule.ThirdParty;
         [Parameter(Position = 1)]
         public string Filter { get; set; }
         protected override void ProcessRecord()

@@ -15,7 +15,7 @@ namespace psadb
         [Parameter(ParameterSetName = "Start", Position = 0, Mandatory = true)]
         public string Package;
         [Parameter(ParameterSetName = "Start", Position = 1)]
-        public Intent Intent = (Intent)110;
+        public Intent Intent = Intent.Component;
         [Parameter(ParameterSetName = "Start", Position = 2)]
         public int Sleep;
         [Parameter(ParameterSetName = "Start", Position = 3)]
