@@ -17,8 +17,7 @@ namespace psadb
         public int Bias = 0;
         protected override void ProcessRecord()
         {
-            // The result is cast to PSObject before it is written.
-            WriteObject((PSObject)UIAutomator.Search(Filter, Nodes, Bias));
+            WriteObject(UIAutomator.Search(Filter, Nodes, Bias));
         }
     }
 }
